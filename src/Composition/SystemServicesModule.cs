@@ -6,10 +6,10 @@ namespace Melmedex.Artemis.Services.System.Composition;
 
 public static class SystemServicesModule
 {
-    public static IMvcBuilder AddSystemControllers(this IMvcBuilder services)
+    public static IMvcBuilder AddSystemControllers(this IMvcBuilder builder)
     {
-        services.AddApplicationPart(Assembly.GetExecutingAssembly());
+        builder.AddApplicationPart(Assembly.GetExecutingAssembly());
 
-        return services;
+        return builder;
     }
 }
