@@ -42,7 +42,7 @@ public class SystemController: ControllerBase
         _fileManager.Archive(stream);
         _logger.LogTrace("Archive - Archive stream written");
 
-        stream.Seek(0L, SeekOrigin.Begin);
+        stream.Seek(0, SeekOrigin.Begin);
 
         return new FileStreamResult(stream, "application/artpz");
     }
